@@ -88,6 +88,12 @@ namespace PriroLin.BaseApplication
             set;
         }
 
+        public DbSet<DepartmentEntity> DepartmentEntity
+        {
+            get;
+            set;
+        }
+
         public DbSet<LogEntity> LogEntity
         {
             get;

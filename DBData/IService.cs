@@ -1,0 +1,9 @@
+namespace DBData
+{
+    /// <summary>
+    /// Marker interface that every service implements.
+    /// </summary>
+    public interface IService
+    {
+    }
+}
