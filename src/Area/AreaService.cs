@@ -45,7 +45,7 @@ namespace PriroLin.BaseApplication.Area
             {
                 Count = count,
                 Data = queryable.ToList(),
-                Code = 1,
+                Code = 0,
             };
             return result;
         }
@@ -120,9 +120,7 @@ namespace PriroLin.BaseApplication.Area
             try
             {
                 var allModuleEntity = Context.ModuleEntity.ToList<ModuleEntity>();
-                // Only root rows are loaded, and AddChildNode looks for children only inside this
-                // list, so the tree holds root areas alone with no children.
-                var moduleEntities = Context.AreaEntity.OrderBy(t => t.SortCode).Where(t => t.ParentId == "0").ToList();
+                var moduleEntities = Context.AreaEntity.OrderBy(t => t.SortCode).ToList();
                 return AddChildNode(moduleEntities);
             }
             catch (Exception ex)

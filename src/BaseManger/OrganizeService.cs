@@ -70,8 +70,7 @@ namespace PriroLin.BaseApplication.BaseManger
 
         public bool ExistEnCode(string enCode)
         {
-            // Unlike ExistFullName, this returns true when the code is already taken.
-            return Context.OrganizeEntity.AsNoTracking().Any(t => t.EnCode == enCode);
+            return !Context.OrganizeEntity.AsNoTracking().Any(t => t.EnCode == enCode);
         }
 
         public bool ExistShortName(string shortName)

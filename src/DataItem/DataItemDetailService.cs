@@ -163,7 +163,7 @@ namespace PriroLin.BaseApplication.DataItem
         /// <param name="itemId">类型编码</param>
         public bool ExistItemValue(string itemValue, string keyValue, string itemId)
         {
-            if (Context.DataItemDetailEntity.Where(t => t.ItemValue == itemValue && t.ItemId == itemId && t.ItemDetailId == keyValue).Count() != 0)
+            if (Context.DataItemDetailEntity.Where(t => t.ItemValue == itemValue && t.ItemId == itemId && t.ItemDetailId != keyValue).Count() != 0)
             {
                 return false;
             }
@@ -175,7 +175,7 @@ namespace PriroLin.BaseApplication.DataItem
         /// <param name="itemId">类型编码</param>
         public bool ExistItemName(string itemName, string keyValue, string itemId)
         {
-            if (Context.DataItemDetailEntity.Where(t => t.ItemName == itemName && t.ItemId == itemId && t.ItemDetailId == keyValue).Count() != 0)
+            if (Context.DataItemDetailEntity.Where(t => t.ItemName == itemName && t.ItemId == itemId && t.ItemDetailId != keyValue).Count() != 0)
             {
                 return false;
             }

@@ -113,7 +113,7 @@ namespace PriroLin.BaseApplication.DataItemDetail
         /// </summary>
         public bool ExistItemCode(string itemCode, string keyValue)
         {
-            if (Context.DataItemEntity.Where(t => t.ItemCode == itemCode && t.ItemId == keyValue).Count() != 0)
+            if (Context.DataItemEntity.Where(t => t.ItemCode == itemCode && t.ItemId != keyValue).Count() != 0)
             {
                 return false;
             }
@@ -125,7 +125,7 @@ namespace PriroLin.BaseApplication.DataItemDetail
         /// </summary>
         public bool ExistItemName(string itemName, string keyValue)
         {
-            if (Context.DataItemEntity.Where(t => t.ItemName == itemName && t.ItemId == keyValue).Count() != 0)
+            if (Context.DataItemEntity.Where(t => t.ItemName == itemName && t.ItemId != keyValue).Count() != 0)
             {
                 return false;
             }

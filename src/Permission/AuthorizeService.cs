@@ -79,8 +79,8 @@ namespace PriroLin.BaseApplication.Permission
                 {
                     AuthorizeEntity entity = new AuthorizeEntity();
                     entity.CreateDate = System.DateTime.Now;
-                    entity.CreateUserId = AccountService.Current?.CreateUserId;
-                    entity.CreateUserName = AccountService.Current?.CreateUserName;
+                    entity.CreateUserId = AccountService.Current?.UserId;
+                    entity.CreateUserName = AccountService.Current?.RealName;
                     entity.Category = (int)authorizeType;
                     entity.ObjectId = objectId;
                     entity.ItemType = 1;
@@ -98,8 +98,8 @@ namespace PriroLin.BaseApplication.Permission
                         AuthorizeEntity entity = new AuthorizeEntity();
                         entity.CreateDate = DateTime.Now;
                         entity.AuthorizeId = Guid.NewGuid().ToString();
-                        entity.CreateUserId = AccountService.Current?.CreateUserId;
-                        entity.CreateUserName = AccountService.Current?.CreateUserName;
+                        entity.CreateUserId = AccountService.Current?.UserId;
+                        entity.CreateUserName = AccountService.Current?.RealName;
                         entity.Category = (int)authorizeType;
                         entity.ObjectId = objectId;
                         entity.ItemType = 2;
@@ -148,8 +148,8 @@ namespace PriroLin.BaseApplication.Permission
                     AuthorizeEntity entity = new AuthorizeEntity();
                     entity.CreateDate = System.DateTime.Now;
                     entity.AuthorizeId = Guid.NewGuid().ToString();
-                    entity.CreateUserId = AccountService.Current?.CreateUserId;
-                    entity.CreateUserName = AccountService.Current?.CreateUserName;
+                    entity.CreateUserId = AccountService.Current?.UserId;
+                    entity.CreateUserName = AccountService.Current?.RealName;
 
                     entity.Category = 6;
                     entity.ObjectId = objectId;
