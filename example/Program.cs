@@ -3,7 +3,6 @@ using DBData;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
-using PriroLin.BaseApplication;
 using PriroLin.BaseApplication.BaseManger;
 using PriroLin.BaseApplication.Config;
 using PriroLin.BaseApplication.DataItem;
