@@ -55,7 +55,11 @@ namespace DBData
 
         public void Delete(object keyValue)
         {
-            Delete(Find(keyValue));
+            var entity = Find(keyValue);
+            if (entity != null)
+            {
+                Delete(entity);
+            }
         }
 
         public void Delete(TEntity entity)

@@ -14,7 +14,7 @@ namespace PriroLin.BaseApplication
         public static DataTable QueryDataTable(this IDbConnection idbConnection, string sql)
         {
             DataTable dt = new DataTable("Table");
-            IDataReader idr = idbConnection.ExecuteReader(sql);
+            using IDataReader idr = idbConnection.ExecuteReader(sql);
 
             dt.Load(idr);
             return dt;

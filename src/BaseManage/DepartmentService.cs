@@ -50,7 +50,12 @@ namespace PriroLin.BaseApplication.BaseManage
             {
                 throw new Exception("当前所选数据有子节点数据！");
             }
-            Context.Remove(Context.Find<DepartmentEntity>(keyValue));
+            var entity = Context.Find<DepartmentEntity>(keyValue);
+            if (entity == null)
+            {
+                return 0;
+            }
+            Context.Remove(entity);
             return Context.SaveChanges();
         }
         public int SaveForm(string keyValue, DepartmentEntity departmentEntity)

@@ -131,7 +131,7 @@ namespace PriroLin.BaseApplication.BaseManage
                 // The total is counted before Skip and Take, so Count covers all rows. For
                 // example, Page 3 with Rows 20 skips 40 rows and returns at most 20.
                 var total = listTem.Count();
-                var data = listTem.OrderByDescending(t => t.ModifyDate).OrderBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).ToList();
+                var data = listTem.OrderByDescending(t => t.ModifyDate).ThenBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).ToList();
                 result = new QuaryResult { Code = 0, Msg = "", Count = total, Data = data };
             }
             catch (Exception ex)
@@ -174,7 +174,7 @@ namespace PriroLin.BaseApplication.BaseManage
             // A filter is added only when both condition and keyword are non-empty. A condition
             // other than EnCode or FullName adds no filter, and every row of the organisation is
             // returned.
-            if (queryJson != null && !string.IsNullOrEmpty(queryParam["condition"].ToString()) && !string.IsNullOrEmpty(queryParam["keyword"].ToString()))
+            if (queryJson != null && !string.IsNullOrEmpty(queryParam["condition"]?.ToString()) && !string.IsNullOrEmpty(queryParam["keyword"]?.ToString()))
             {
                 var condition = queryParam["condition"].ToString();
                 var keyword = queryParam["keyword"].ToString();
@@ -204,6 +204,10 @@ namespace PriroLin.BaseApplication.BaseManage
         public int RemoveForm(string keyValue)
         {
             RoleEntity entity = Context.RoleEntity.Find(keyValue);
+            if (entity == null)
+            {
+                return 0;
+            }
             // Permissions are linked to a role through ObjectId, which holds the RoleId.
             var authorizeList = Context.AuthorizeEntity.Where(t => t.ObjectId == entity.RoleId).ToList();
             Context.AuthorizeEntity.RemoveRange(authorizeList);

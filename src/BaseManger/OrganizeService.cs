@@ -92,8 +92,10 @@ namespace PriroLin.BaseApplication.BaseManger
             var childNode = GetChildNode(allList, keyValue);
 
             var rootNode = allList.FindAll(t => t.OrganizeId == keyValue).FirstOrDefault();
-            // If keyValue matches no unit, a null is added here and RemoveRange receives it.
-            childNode.Add(rootNode);
+            if (rootNode != null)
+            {
+                childNode.Add(rootNode);
+            }
             Context.OrganizeEntity.RemoveRange(childNode);
             return Context.SaveChanges();
         }
@@ -139,7 +141,10 @@ namespace PriroLin.BaseApplication.BaseManger
         public int UpdateForm(string id)
         {
             var md = Context.Query<OrganizeEntity>().Where(t => t.OrganizeId == id).FirstOrDefault();
-            // Throws NullReferenceException when no unit has this id.
+            if (md == null)
+            {
+                return 0;
+            }
             md.ModifyDate = DateTime.Now;
             this.uow.Repository<OrganizeEntity>().Update(md);
             return this.uow.Repository<OrganizeEntity>().SaveChanges();

@@ -82,6 +82,10 @@ namespace PriroLin.BaseApplication.DataItem
         public int RemoveForm(string keyValue)
         {
             var item = Context.DataItemDetailEntity.Find(keyValue);
+            if (item == null)
+            {
+                return 0;
+            }
             Context.DataItemDetailEntity.Remove(item);
             return Context.SaveChanges();
         }

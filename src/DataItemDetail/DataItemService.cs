@@ -144,7 +144,7 @@ namespace PriroLin.BaseApplication.DataItemDetail
                     dataItemEntity.ItemId = keyValue;
                     dataItemEntity.DeleteMark = 0;
                     dataItemEntity.EnabledMark = 1;
-                    dataItemEntity.CreateDate = DateTime.Now;
+                    dataItemEntity.CreateDate = Context.DataItemEntity.Where(t => t.ItemId == keyValue).Select(t => t.CreateDate).FirstOrDefault();
                     dataItemEntity.ModifyDate = DateTime.Now;
                     Context.DataItemEntity.Update(dataItemEntity);
                     return Context.SaveChanges();
@@ -173,6 +173,10 @@ namespace PriroLin.BaseApplication.DataItemDetail
         public int RemoveForm(string keyValue)
         {
             DataItemEntity dataItem = Context.DataItemEntity.Find(keyValue);
+            if (dataItem == null)
+            {
+                return 0;
+            }
 
             // GetItems returns descendants deepest first. Their entries and the categories
             // themselves are marked for removal before the root, and all of it is written in the

@@ -51,7 +51,7 @@ namespace PriroLin.BaseApplication.Permission
         }
 
         /// <summary>
-        /// Replaces every authorization row of objectId, whatever its category, with the given menu
+        /// Replaces the menu and button rows (item types 1 and 2) of objectId with the given menu
         /// and button ids; returns 1 or rethrows after rollback.
         /// </summary>
         public int SaveAuthorize(AuthorizeTypeEnum authorizeType, string objectId, string moduleIds, string moduleButtonIds, string moduleColumnIds, string authorizeDataJson)
@@ -67,9 +67,9 @@ namespace PriroLin.BaseApplication.Permission
             IDbContextTransaction trans = Context.Database.BeginTransaction();
             try
             {
-                // Removal is not limited by category or item type, so organization rows saved by
-                // SaveAuthorizeOrganize for the same object are removed too.
-                var tmppermission = Context.AuthorizeEntity.Where(t => t.ObjectId == objectId).ToList();
+                // Only menu and button rows are replaced, leaving the organization rows saved by
+                // SaveAuthorizeOrganize intact.
+                var tmppermission = Context.AuthorizeEntity.Where(t => t.ObjectId == objectId && (t.ItemType == 1 || t.ItemType == 2)).ToList();
                 Context.AuthorizeEntity.RemoveRange(tmppermission);
 
                 // Sort codes restart at 1 for each item type, so "a,b" gives menu rows 1 and 2.

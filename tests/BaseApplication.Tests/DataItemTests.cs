@@ -1,5 +1,6 @@
 using PriroLin.BaseApplication.DataItem;
 using PriroLin.BaseApplication.Entity;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -10,7 +11,7 @@ namespace PriroLin.BaseApplication.Tests
     {
         private static DataItemEntity Category(Host host, string itemCode, string parentId = "0")
         {
-            var item = new DataItemEntity { ItemCode = itemCode, ItemName = itemCode + " name", ParentId = parentId, EnabledMark = 1, DeleteMark = 0 };
+            var item = new DataItemEntity { ItemCode = itemCode, ItemName = itemCode + " name", ParentId = parentId, EnabledMark = 1, DeleteMark = 0, CreateDate = DateTime.Today };
             host.Get<IDataItemService>().SaveForm("", item);
             return item;
         }
@@ -36,6 +37,7 @@ namespace PriroLin.BaseApplication.Tests
                 items = host.Get<IDataItemService>();
                 Assert.Equal(1, items.SaveForm(title.ItemId, new DataItemEntity { ItemCode = "Title", ItemName = "Titles", ParentId = gender.ItemId, SortCode = 1 }));
                 Assert.Equal("Titles", items.GetEntity(title.ItemId).ItemName);
+                Assert.Equal(title.CreateDate, items.GetEntity(title.ItemId).CreateDate);
                 Assert.Equal(3, items.GetList().Count());
                 Assert.Equal(3, items.FindAll().Count());
                 Assert.Equal(new[] { "Unused name", "Titles" }, items.GetDataItemListP(gender.ItemId).Select(t => t.ItemName));

@@ -148,7 +148,7 @@ namespace PriroLin.BaseApplication.Tests
         }
 
         [Fact]
-        public void OrganizationRightsReplaceOnlyOrganizationRowsAndSaveAuthorizeReplacesAll()
+        public void OrganizationRightsAndMenuRightsEachReplaceOnlyTheirOwnRows()
         {
             using (var host = new Host())
             {
@@ -160,7 +160,7 @@ namespace PriroLin.BaseApplication.Tests
                 var organizeRow = authorize.Find().Single(t => t.ItemType == 5);
                 Assert.Equal(new object[] { 6, "u-1", "Tester" }, new object[] { organizeRow.Category, organizeRow.CreateUserId, organizeRow.CreateUserName });
                 authorize.SaveAuthorize(AuthorizeTypeEnum.Role, "role-1", "m2", null, null, "[]");
-                Assert.Equal("m2", authorize.Find().Single().ItemId);
+                Assert.Equal(new[] { "m2", "o3" }, authorize.Find().Select(t => t.ItemId).OrderBy(t => t));
             }
         }
 

@@ -170,6 +170,7 @@ namespace PriroLin.BaseApplication.Tests
                 Assert.Equal(new[] { "Clerk@Head Office", "Manager@Head Office" }, search(null));
                 Assert.Equal(new[] { "Manager@Head Office" }, search("{\"condition\":\"EnCode\",\"keyword\":\"MG\"}"));
                 Assert.Equal(new[] { "Clerk@Head Office" }, search("{\"condition\":\"FullName\",\"keyword\":\"lerk\"}"));
+                Assert.Equal(new[] { "Clerk@Head Office", "Manager@Head Office" }, search("{\"keyword\":\"MG\"}"));
                 host.Account.IsSystem = true;
                 Assert.Equal(new[] { "Branch clerk@Branch", "Clerk@Head Office" }, search("{\"condition\":\"FullName\",\"keyword\":\"lerk\"}"));
             }
