@@ -119,9 +119,8 @@ namespace PriroLin.BaseApplication.Area
         {
             try
             {
-                var allModuleEntity = Context.ModuleEntity.ToList<ModuleEntity>();
-                var moduleEntities = Context.AreaEntity.OrderBy(t => t.SortCode).ToList();
-                return AddChildNode(moduleEntities);
+                var areaEntities = Context.AreaEntity.OrderBy(t => t.SortCode).ToList();
+                return AddChildNode(areaEntities);
             }
             catch (Exception ex)
             {

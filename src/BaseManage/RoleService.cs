@@ -100,13 +100,10 @@ namespace PriroLin.BaseApplication.BaseManage
             QuaryResult result = QuaryResult.Current;
             try
             {
-                var Role = Context.RoleEntity;
-                var Organize = Context.OrganizeEntity;
-
                 // This is an inner join, so roles whose OrganizeId matches no organisation are not
                 // counted or returned.
-                var listTem = from r in Role
-                              join o in Organize on r.OrganizeId equals o.OrganizeId
+                var results = from r in Context.RoleEntity
+                              join o in Context.OrganizeEntity on r.OrganizeId equals o.OrganizeId
                               select new
                               {
                                   r.RoleId,
@@ -130,8 +127,8 @@ namespace PriroLin.BaseApplication.BaseManage
 
                 // The total is counted before Skip and Take, so Count covers all rows. For
                 // example, Page 3 with Rows 20 skips 40 rows and returns at most 20.
-                var total = listTem.Count();
-                var data = listTem.OrderByDescending(t => t.ModifyDate).ThenBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).ToList();
+                var total = results.Count();
+                var data = results.OrderByDescending(t => t.ModifyDate).ThenBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).ToList();
                 result = new QuaryResult { Code = 0, Msg = "", Count = total, Data = data };
             }
             catch (Exception ex)

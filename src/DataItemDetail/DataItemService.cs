@@ -33,8 +33,7 @@ namespace PriroLin.BaseApplication.DataItemDetail
         {
             // Returns an unexecuted query, so the caller decides on filtering and when the
             // database is hit.
-            var data = uow.Repository<DataItemEntity>().FindAll(null);
-            return data;
+            return uow.Repository<DataItemEntity>().FindAll(null);
         }
 
         /// <summary>

@@ -105,9 +105,7 @@ namespace PriroLin.BaseApplication.Module
                 // The total is counted before paging so Count reflects all matches. Example: 23
                 // matches, Page 3, Rows 10 gives Count 23, skips 20 and returns 3 rows.
                 int total = queryResult.Count();
-                // This materialises every match and the result is not used afterwards.
-                var templist = queryResult.ToList();
-                queryResult = queryResult.OrderBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).AsQueryable();
+                queryResult = queryResult.OrderBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
                 result = new QuaryResult
                 {
                     Code = 0,
@@ -138,8 +136,7 @@ namespace PriroLin.BaseApplication.Module
             var delList = list.Where(t => keyValue.Contains(t.ModuleId)).ToList();
             foreach (var item in delList)
             {
-                var temmmp = RecursionList(list, item.ModuleId);
-                mList.AddRange(temmmp);
+                mList.AddRange(RecursionList(list, item.ModuleId));
             }
             // Descendants and the selected roots go into the same SaveChanges, so they are removed
             // in one batch.

@@ -64,11 +64,11 @@ namespace PriroLin.BaseApplication.ModuleButton
         {
             // A null id means add and any other value means update. An empty-string id therefore
             // counts as an update.
-            var Update = Entitys.FindAll(p => p.ModuleButtonId != null).ToList();
-            var Add = Entitys.FindAll(p => p.ModuleButtonId == null).ToList();
+            var updateList = Entitys.FindAll(p => p.ModuleButtonId != null);
+            var addList = Entitys.FindAll(p => p.ModuleButtonId == null);
             //更新
-            Context.UpdateRange(Update);
-            Context.AddRange(Add);
+            Context.UpdateRange(updateList);
+            Context.AddRange(addList);
             return Context.SaveChanges();
         }
         //Select * From ModuleButtonEntity Where UserId=@UserId
@@ -99,7 +99,6 @@ namespace PriroLin.BaseApplication.ModuleButton
             // System accounts see every button of the module. Everyone else sees only buttons
             // authorised directly to their RoleId; the WHERE on t2 turns the LEFT JOIN into an
             // inner match.
-            var userId = accountService.Current.UserId;
             if (accountService.IsSystem)
             {
                 return Context.ModuleButtonEntity.Where(t => t.ModuleId == moduleId).OrderBy(t => t.SortCode).ToList();
@@ -112,8 +111,7 @@ namespace PriroLin.BaseApplication.ModuleButton
             strSql.AppendLine(" AND t2.ObjectId = @RoleId");
             strSql.AppendLine(" ORDER BY t1.SortCode");
             var para = new DynamicParameters(new { ModuleId = moduleId, RoleId = accountService.Current.RoleId });
-            var list = Dapper.Query<ModuleButtonEntity>(strSql.ToString(), para).ToList();
-            return list;
+            return Dapper.Query<ModuleButtonEntity>(strSql.ToString(), para).ToList();
         }
         //Delete ModuleButtonEntity By List<ModuleButtonId>
         public int RemoveForm(List<string> ids)
@@ -138,8 +136,7 @@ namespace PriroLin.BaseApplication.ModuleButton
             var queryResult = Context.ModuleButtonEntity.Where(t=>t.ModuleId== moduleId);
             // Counted before Skip/Take so Count is the full total for the module.
             int total = queryResult.Count();
-            queryResult = queryResult.OrderBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows).AsQueryable();
-            var data = queryResult.ToList();
+            queryResult = queryResult.OrderBy(t => t.SortCode).Skip((pagination.Page - 1) * pagination.Rows).Take(pagination.Rows);
             return new QuaryResult() { Code = 0, Msg = "", Count = total, Data = queryResult.ToList() };
         }
     }
