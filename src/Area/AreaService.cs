@@ -99,9 +99,9 @@ namespace PriroLin.BaseApplication.Area
 
         public int RemoveRange(List<string> ids)
         {
-            foreach (var entity in ids)
+            foreach (var id in ids)
             {
-                uow.Repository<AreaEntity>().Delete(entity);
+                uow.Repository<AreaEntity>().Delete(id);
             }
             return uow.Commit();
         }

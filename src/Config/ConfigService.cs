@@ -107,9 +107,9 @@ namespace PriroLin.BaseApplication.Config
 
         public int RemoveRange(List<int> ids)
         {
-            foreach (var entity in ids)
+            foreach (var id in ids)
             {
-                uow.Repository<ConfigEntity>().Delete(entity);
+                uow.Repository<ConfigEntity>().Delete(id);
             }
             return uow.Commit();
         }
@@ -135,41 +135,41 @@ namespace PriroLin.BaseApplication.Config
         /// <summary>
         /// 动态保存
         /// </summary>
-        public int DynamicSave(string strJosn, string groupKey = "")
+        public int DynamicSave(string strJson, string groupKey = "")
         {
             // Null or empty input writes nothing and returns 0.
-            if (string.IsNullOrEmpty(strJosn)) return 0;
-            var jObject = DBData.Json.Json.ToJObject(strJosn);//将strJosn转换为Jobject对象
+            if (string.IsNullOrEmpty(strJson)) return 0;
+            var jObject = DBData.Json.Json.ToJObject(strJson);//将strJson转换为JObject对象
 
-            var entitys = new List<ConfigEntity>();
-            var entities1 = new List<ConfigEntity>();
+            var addedEntities = new List<ConfigEntity>();
+            var updatedEntities = new List<ConfigEntity>();
             // Each top-level JSON property becomes one setting: the property name is the key and
             // the value's text is stored.
             foreach (var data in jObject)
             {
                 var keystr = data.Key;
                 //判断是否存在Key 存在即更新 不存在即新增
-                var enetity = Context.ConfigEntity.Where(t => t.BName == keystr).FirstOrDefault();
-                if (enetity == null)
+                var entity = Context.ConfigEntity.Where(t => t.BName == keystr).FirstOrDefault();
+                if (entity == null)
                 {
-                    enetity = new ConfigEntity()
+                    entity = new ConfigEntity()
                     {
                         BName = data.Key,
                         BValues = data.Value.ToString(),
                         CreateDate = DateTime.Now,
                         BGroup = groupKey
                     };
-                    entitys.Add(enetity);
+                    addedEntities.Add(entity);
                     // The whole list is passed on every pass, so earlier entities are added again;
                     // the context already tracks them as Added.
-                    Context.ConfigEntity.AddRange(entitys);
+                    Context.ConfigEntity.AddRange(addedEntities);
                 }
                 else
                 {
-                    enetity.BValues = data.Value.ToString();
-                    enetity.ModifyDate = DateTime.Now;
-                    entities1.Add(enetity);
-                    Context.ConfigEntity.UpdateRange(entities1);
+                    entity.BValues = data.Value.ToString();
+                    entity.ModifyDate = DateTime.Now;
+                    updatedEntities.Add(entity);
+                    Context.ConfigEntity.UpdateRange(updatedEntities);
                 }
             }
 
@@ -178,17 +178,17 @@ namespace PriroLin.BaseApplication.Config
         }
 
         /// <summary>
-        /// 根据List查找对应的实体类，并转换为Jobejct
+        /// 根据List查找对应的实体类，并转换为JObject
         /// </summary>
         /// <param name="list">BName列表</param>
         public JObject FindComEntity(List<string> list)
         {
             // Contains on the list is turned into a SQL IN clause; keys with no row are left out
             // of the result.
-            var entitiys = Context.ConfigEntity.Where(t => list.Contains(t.BName)).ToList();
+            var entities = Context.ConfigEntity.Where(t => list.Contains(t.BName)).ToList();
             var jObject = new JObject();
 
-            foreach (var entity in entitiys)
+            foreach (var entity in entities)
             {
                 // JObject.Add throws if the same BName occurs twice.
                 jObject.Add(entity.BName, entity.BValues);
@@ -202,10 +202,10 @@ namespace PriroLin.BaseApplication.Config
         /// </summary>
         public JObject FindGroup(string groupKey)
         {
-            var entitiys = Context.ConfigEntity.Where(t => t.BGroup == groupKey).ToList();
+            var entities = Context.ConfigEntity.Where(t => t.BGroup == groupKey).ToList();
             var jObject = new JObject();
          
-            foreach (var entity in entitiys)
+            foreach (var entity in entities)
             {
                 jObject.Add(entity.BName, entity.BValues);
             }
@@ -218,19 +218,19 @@ namespace PriroLin.BaseApplication.Config
         /// </summary>
         public int Save(string key, string Value, string groupKey = "")
         {
-            var enetity = Context.ConfigEntity.Where(t => t.BName == key).FirstOrDefault();
-            if (enetity != null)
+            var entity = Context.ConfigEntity.Where(t => t.BName == key).FirstOrDefault();
+            if (entity != null)
             {
-                enetity.BValues = Value;
-                Context.ConfigEntity.Update(enetity);
+                entity.BValues = Value;
+                Context.ConfigEntity.Update(entity);
             }
             else
             {
-                enetity = new ConfigEntity();
-                enetity.BGroup = groupKey;
-                enetity.BName = key;
-                enetity.BValues = Value;
-                Context.ConfigEntity.Add(enetity);
+                entity = new ConfigEntity();
+                entity.BGroup = groupKey;
+                entity.BName = key;
+                entity.BValues = Value;
+                Context.ConfigEntity.Add(entity);
             }
             return Context.SaveChanges();
         }

@@ -17,7 +17,7 @@ namespace PriroLin.BaseApplication.Config
         int RemoveRange(List<int> ids);
         int RemoveRange(List<ConfigEntity> ids);
         string GetValue(string key);
-        int DynamicSave(string strJosn, string groupKey = "");
+        int DynamicSave(string strJson, string groupKey = "");
         JObject FindComEntity(List<string> list);
         JObject FindGroup(string groupKey);
         int Save(string key, string Value, string groupKey = "");

@@ -180,13 +180,13 @@ namespace PriroLin.BaseApplication.DataItemDetail
             // GetItems returns descendants deepest first. Their entries and the categories
             // themselves are marked for removal before the root, and all of it is written in the
             // single SaveChanges at the end.
-            foreach (DataItemEntity dataitem in GetItems(dataItem.ItemId))
+            foreach (DataItemEntity descendant in GetItems(dataItem.ItemId))
             {
-                foreach (DataItemDetailEntity item in Context.DataItemDetailEntity.Where(t => t.ItemId == dataitem.ItemId).ToList())
+                foreach (DataItemDetailEntity item in Context.DataItemDetailEntity.Where(t => t.ItemId == descendant.ItemId).ToList())
                 {
                     Context.DataItemDetailEntity.Remove(item);
                 }
-                Context.DataItemEntity.Remove(dataitem);
+                Context.DataItemEntity.Remove(descendant);
             }
 
             // The root category's own entries go last, just before the root itself.
