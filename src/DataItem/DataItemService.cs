@@ -1,6 +1,5 @@
 using Dapper;
 using DBData;
-using PriroLin.BaseApplication.DataItem;
 using PriroLin.BaseApplication.Entity;
 using PriroLin.BaseApplication.Model;
 using System;
@@ -9,13 +8,13 @@ using System.Data;
 using System.Linq;
 using System.Text;
 
-namespace PriroLin.BaseApplication.DataItemDetail
+namespace PriroLin.BaseApplication.DataItem
 {
     /// <summary>
     /// Serves lookup categories (Base_DataItem); entries live in Base_DataItemDetail and point to
     /// their category through ItemId.
     /// </summary>
-    public class DataItemService : DataItem.IDataItemService, IService
+    public class DataItemService : IDataItemService, IService
     {
         private readonly IUnitOfWork<BaseContext> uow;
         public BaseContext Context;
