@@ -153,7 +153,7 @@ namespace PriroLin.BaseApplication.BaseManage
             if (accountService.IsSystem == false)
             {
                 organizeId = accountService.Current.OrganizeId;
-            };
+            }
             StringBuilder sb = new StringBuilder();
             // The OrganizeId column is filled with the organisation's FullName, not its id, so
             // callers get a display name in that field.
@@ -235,7 +235,7 @@ namespace PriroLin.BaseApplication.BaseManage
                 var userList = Context.UserEntity.Where(t => t.RoleId == item.RoleId).ToList();
                 userList.ForEach(t => t.RoleId = null);
                 Context.UserEntity.UpdateRange(userList);
-            };
+            }
             // All roles, their permissions and their users' links are written in a single
             // SaveChanges at the end.
             Context.RoleEntity.RemoveRange(entityList);

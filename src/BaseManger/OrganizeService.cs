@@ -12,7 +12,7 @@ namespace PriroLin.BaseApplication.BaseManger
     /// <summary>
     /// Organization tree maintenance; units link to their parent by ParentId.
     /// </summary>
-    public class OrganizeService : IOrganizeService, DBData.IService
+    public class OrganizeService : IOrganizeService, IService
     {
         private readonly IUnitOfWork<BaseContext> uow;
         private BaseContext Context;
@@ -125,7 +125,7 @@ namespace PriroLin.BaseApplication.BaseManger
         {
             if (!string.IsNullOrEmpty(keyValue))
             {
-                organizeEntity.ModifyDate = System.DateTime.Now;
+                organizeEntity.ModifyDate = DateTime.Now;
                 this.uow.Repository<OrganizeEntity>().Update(organizeEntity);
             }
             else

@@ -14,7 +14,7 @@ namespace PriroLin.BaseApplication.Permission
     /// Saves and reads the menu, button and organization rights granted to a role, using item types
     /// 1, 2 and 5.
     /// </summary>
-    public class AuthorizeService : IAuthorizeService, DBData.IService
+    public class AuthorizeService : IAuthorizeService, IService
     {
         private IAccountService AccountService;
         private readonly IUnitOfWork<BaseContext> uow;
@@ -78,7 +78,7 @@ namespace PriroLin.BaseApplication.Permission
                 foreach (var item in moduleIdList)
                 {
                     AuthorizeEntity entity = new AuthorizeEntity();
-                    entity.CreateDate = System.DateTime.Now;
+                    entity.CreateDate = DateTime.Now;
                     entity.CreateUserId = AccountService.Current?.UserId;
                     entity.CreateUserName = AccountService.Current?.RealName;
                     entity.Category = (int)authorizeType;
@@ -146,7 +146,7 @@ namespace PriroLin.BaseApplication.Permission
                 foreach (var item in organizeList)
                 {
                     AuthorizeEntity entity = new AuthorizeEntity();
-                    entity.CreateDate = System.DateTime.Now;
+                    entity.CreateDate = DateTime.Now;
                     entity.AuthorizeId = Guid.NewGuid().ToString();
                     entity.CreateUserId = AccountService.Current?.UserId;
                     entity.CreateUserName = AccountService.Current?.RealName;
